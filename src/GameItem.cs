@@ -1,0 +1,11 @@
+using TMPro;
+using UnityEngine;
+
+public class GameItem : MonoBehaviour
+{
+    public string URL;
+    public void ClickOn()
+    {
+        Application.OpenURL(URL);
+    }
+}

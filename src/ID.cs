@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class ID : MonoBehaviour
+{
+    public int id;
+}
