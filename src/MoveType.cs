@@ -1,0 +1,6 @@
+public enum MoveType
+{
+    Type1,
+    Type2,
+    Type3
+}
