@@ -40,19 +40,17 @@ namespace GameServer
         {
             while (listener.IsListening)
             {
-                HttpListenerContext context;
                 try
                 {
-                    context = listener.GetContext();
+                    var context = listener.GetContext();
+                    var form = HttpUtility.ParseQueryString(new StreamReader(context.Request.InputStream).ReadToEnd());
+                    var body = Answer(context.Request.Url.AbsolutePath, form, players);
+                    context.Response.StatusCode = body == null ? 404 : 200;
+                    context.Response.Close(body ?? new byte[0], true);
                 }
                 catch (HttpListenerException)
                 {
-                    return;
                 }
-                var form = HttpUtility.ParseQueryString(new StreamReader(context.Request.InputStream).ReadToEnd());
-                var body = Answer(context.Request.Url.AbsolutePath, form, players);
-                context.Response.StatusCode = body == null ? 404 : 200;
-                context.Response.Close(body ?? new byte[0], false);
             }
         }
 
