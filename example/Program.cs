@@ -22,9 +22,9 @@ public static class Program
             {
                 Command(line);
             }
-            catch (Exception e) when (e is InvalidOperationException || e is NullReferenceException || e is FormatException || e is IndexOutOfRangeException)
+            catch (Exception e)
             {
-                Console.WriteLine("cannot do: " + line);
+                Console.WriteLine("cannot do: " + line + " (" + e.Message + ")");
             }
         }
     }
@@ -130,6 +130,8 @@ public static class Program
                 return " text \"" + t.text + "\"";
             case TextMeshProUGUI t:
                 return " text \"" + t.text + "\"";
+            case InputField f:
+                return " text \"" + f.text + "\"";
             case Slider s:
                 return " value " + s.value.ToString(CultureInfo.InvariantCulture);
             case Image i:

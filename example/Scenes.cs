@@ -222,6 +222,7 @@ public static class Scenes
         manager.BestScoreText_EndMenu = Label("BestScoreText", manager.End_Menu.transform, 0, 1);
         manager.AdBox = Make("AdBox", manager.End_Menu.transform, 0, -0.5f);
         Button("Ad", manager.AdBox.transform, 0, -0.5f, manager.Ad_Btn, player);
+        Hidden(manager.AdBox);
         Button("Back", manager.End_Menu.transform, -2, -2, manager.Back_Btn, player);
         Button("Again", manager.End_Menu.transform, 2, -2, manager.Again_Btn, player);
         Hidden(manager.End_Menu);
@@ -267,10 +268,10 @@ public static class Scenes
         floor.size = new Vector2(20, 1);
 
         var mute = Button("Mute", null, 8.5f, 4.6f, null, player);
-        var music_btn = mute.gameObject.AddComponent<MusicStopOrPlay>();
-        music_btn.Img = mute.GetComponent<Image>();
-        music_btn.sprites = new[] { Art("sound on"), Art("sound off") };
-        mute.onClick = music_btn.Music_Btn;
+        var toggle = mute.gameObject.AddComponent<MusicStopOrPlay>();
+        toggle.Img = mute.GetComponent<Image>();
+        toggle.sprites = new[] { Art("sound on"), Art("sound off") };
+        mute.onClick = toggle.Music_Btn;
         Loader();
         if (first)
         {

@@ -75,8 +75,8 @@ public class LevelTests
     {
         Fresh("1");
         Shoot(Bottle("Blue"));
-        Assert.Equal(5, PlayerPrefs.GetInt("yu_health"));
-        Assert.Equal(0, Lost);
+        Miss();
+        Assert.Equal(1, Lost);
     }
 
     [Fact]
