@@ -1,5 +1,4 @@
 using System.Linq;
-using EZCameraShake;
 using TapsellPlusSDK;
 using UnityEngine;
 using UnityEngine.SceneManagement;
@@ -30,6 +29,7 @@ public class LevelTests
         var bottle = Bottle("Green");
         Shoot(bottle);
         Assert.InRange(Find("GunMarker").transform.position.x - bottle.transform.position.x, -0.2f, 0.2f);
+        Assert.True(Find("Player").transform.position.x < 0);
         Assert.True(Said("sound: fire\nsound: green bottle breaks"));
         Assert.True(bottle == null);
     }

@@ -1,5 +1,5 @@
-using System.Linq;
 using UnityEngine;
+using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
 using static Play;
@@ -51,7 +51,7 @@ public class MenuTests
     {
         Fresh(online: true);
         Do("press LeaderBoard", "type Name Sina", "press Confirm", "wait 1.1");
-        Assert.Equal("Rank", UnityEngine.SceneManagement.SceneManager.GetActiveScene().name);
+        Assert.Equal("Rank", SceneManager.GetActiveScene().name);
         Do("press Back", "wait 1.1", "press LeaderBoard", "wait 1.1");
         Assert.Equal("Sina", Find("Username").GetComponent<Text>().text);
     }
@@ -90,7 +90,7 @@ public class MenuTests
         Fresh("Rank");
         Assert.Equal("لطفا اتصال به اینترنت خود را چک کنید!", Text("Message"));
         Do("press TryAgain", "wait 1.1");
-        Assert.True(Said("scene: Rank\n") && Find("TryAgain") != null);
+        Assert.Equal(3, Output.ToString().Split("scene: Rank").Length);
     }
 
     [Fact]
