@@ -25,7 +25,7 @@ public class LevelTests
     [Fact]
     public void AClickAimsMovesAndShootsWhatIsUnderTheMarker()
     {
-        Fresh("1");
+        Fresh("1", setup: () => PlayerPrefs.SetFloat("speed", 0.5f));
         var bottle = Bottle("Green");
         Shoot(bottle);
         Assert.InRange(Find("GunMarker").transform.position.x - bottle.transform.position.x, -0.2f, 0.2f);
