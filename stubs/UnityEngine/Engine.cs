@@ -112,7 +112,7 @@ namespace UnityEngine
 
         internal static void Wake(GameObject g)
         {
-            if (building)
+            if (building || !g.activeInHierarchy)
             {
                 return;
             }
