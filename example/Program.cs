@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -99,26 +98,28 @@ public static class Program
     static void Show()
     {
         Console.WriteLine("scene " + SceneManager.GetActiveScene().name);
-        foreach (var g in Engine.Roots.Where(g => g.activeSelf).ToList())
+        foreach (var g in Engine.Roots.ToList())
         {
             Show(g, "  ");
         }
         foreach (var pref in File.Exists(PlayerPrefs.path) ? File.ReadAllLines(PlayerPrefs.path) : new string[0])
         {
-            Console.WriteLine("  PlayerPrefs " + pref.Split('\t')[0] + " = " + pref.Split('\t')[2]);
+            var parts = pref.Split('\t');
+            Console.WriteLine("  PlayerPrefs " + parts[0] + " = " + parts[2]);
         }
     }
 
     static void Show(GameObject g, string indent)
     {
+        if (!g.activeSelf)
+        {
+            return;
+        }
         var p = Camera.main.WorldToScreenPoint(g.transform.position);
         Console.WriteLine(indent + g.name + " (" + Math.Round(p.x) + ", " + Math.Round(p.y) + ")" + string.Concat(g.GetComponents<Component>().Select(Shows)));
         for (var i = 0; i < g.transform.childCount; i++)
         {
-            if (g.transform.GetChild(i).gameObject.activeSelf)
-            {
-                Show(g.transform.GetChild(i).gameObject, indent + "  ");
-            }
+            Show(g.transform.GetChild(i).gameObject, indent + "  ");
         }
     }
 
