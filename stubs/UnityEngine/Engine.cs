@@ -15,7 +15,7 @@ namespace UnityEngine
         internal static string SceneName = "";
         static string nextScene;
         static bool building;
-        static List<Object> doomed = new List<Object>();
+        static List<GameObject> doomed = new List<GameObject>();
         static List<Routine> routines = new List<Routine>();
 
         class Routine
@@ -216,9 +216,9 @@ namespace UnityEngine
 
         internal static void Destroy(Object obj)
         {
-            if (obj != null && !doomed.Contains(obj))
+            if (obj is GameObject g && g != null && !doomed.Contains(g))
             {
-                doomed.Add(obj);
+                doomed.Add(g);
             }
         }
 
@@ -259,7 +259,7 @@ namespace UnityEngine
 
         static void End()
         {
-            foreach (var g in doomed.OfType<GameObject>().ToList())
+            foreach (var g in doomed)
             {
                 Remove(g);
             }
