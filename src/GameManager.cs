@@ -206,6 +206,10 @@ public class GameManager : MonoBehaviour
             #region BreakLamp
             for (int i = 0; i < Lamps_White.Count; i++)
             {
+                if (!Lamps_White[i].gameObject.GetComponent<CircleCollider2D>().enabled)
+                {
+                    continue;
+                }
                 Lamps_White[i].gameObject.GetComponent<CircleCollider2D>().enabled = false;
 
                 Lamps_White[i].gameObject.GetComponent<SpriteRenderer>().sprite = info.LampBreakSprite_White;

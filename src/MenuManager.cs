@@ -41,7 +41,7 @@ public class MenuManager : MonoBehaviour
     }
     IEnumerator GetUri()
     {
-        UnityWebRequest uwr = UnityWebRequest.Get("https://games-api.example/bgun/Games.php");
+        using UnityWebRequest uwr = UnityWebRequest.Get("https://games-api.example/bgun/Games.php");
 
         yield return uwr.SendWebRequest();
 
@@ -69,7 +69,7 @@ public class MenuManager : MonoBehaviour
     }
     IEnumerator GetImg(string imageLink, string uri)
     {
-        UnityWebRequest uwr = UnityWebRequestTexture.GetTexture(imageLink);
+        using UnityWebRequest uwr = UnityWebRequestTexture.GetTexture(imageLink);
         yield return uwr.SendWebRequest();
 
         Texture2D img = ((DownloadHandlerTexture)uwr.downloadHandler).texture;
@@ -117,7 +117,7 @@ public class MenuManager : MonoBehaviour
         WWWForm form = new WWWForm();
         form.AddField("u", input.text);
         form.AddField("s", PlayerPrefs.GetInt("yu_bestscore"));
-        UnityWebRequest uwr = UnityWebRequest.Post("https://games-api.example/bgun/SetUser.php", form);
+        using UnityWebRequest uwr = UnityWebRequest.Post("https://games-api.example/bgun/SetUser.php", form);
         yield return uwr.SendWebRequest();
 
         if (uwr.error == null)

@@ -34,7 +34,7 @@ public class RankManager : MonoBehaviour
         WWWForm form = new WWWForm();
         form.AddField("u", PlayerPrefs.GetString("name"));
         form.AddField("s", PlayerPrefs.GetInt("yu_bestscore").ToString());
-        UnityWebRequest uwr =
+        using UnityWebRequest uwr =
             UnityWebRequest.Post("https://ranking.example/bgun/rank.php", form);
         yield return uwr.SendWebRequest();
 
@@ -55,9 +55,13 @@ public class RankManager : MonoBehaviour
     private void SplitData(string data)
     {
         string[] MyData = data.Split(';');
-        for (int i = 0; i < 10; i++)
+        for (int i = 0; i < 10 && i < MyData.Length; i++)
         {
             string[] MyData2 = MyData[i].Split('#');
+            if (MyData2.Length < 2)
+            {
+                continue;
+            }
 
             GameObject obj = Instantiate(Item, Content.transform.position, Quaternion.identity);
             obj.transform.SetParent(Content.transform, false);

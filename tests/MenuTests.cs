@@ -82,6 +82,13 @@ public class MenuTests
         Assert.True(rows.GetChild(7).Find("Id").Find("m").gameObject.activeSelf);
         Assert.Equal(("8", "25"), (Text("Rank"), Text("BestScore")));
         Assert.Null(Find("Loading"));
+        Fresh("Rank", false, () =>
+        {
+            PlayerPrefs.SetString("name", "Sina");
+            Answer("Sina#3;Ali#2;");
+        });
+        Assert.Equal((2, "1"), (Find("Content").transform.childCount, Text("Rank")));
+        Assert.Null(Find("Loading"));
     }
 
     [Fact]

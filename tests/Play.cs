@@ -5,6 +5,8 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
+using System.Text;
+using System.Threading.Tasks;
 using TMPro;
 using UnityEngine;
 using Xunit;
@@ -43,6 +45,18 @@ public static class Play
         setup?.Invoke();
         Scenes.Setup();
         Program.Start(scene);
+    }
+
+    public static void Answer(string body)
+    {
+        var listener = new HttpListener();
+        listener.Prefixes.Add(Environment.GetEnvironmentVariable("WEB_HOST") + "/");
+        listener.Start();
+        Task.Run(() =>
+        {
+            listener.GetContext().Response.Close(Encoding.UTF8.GetBytes(body), true);
+            listener.Close();
+        });
     }
 
     static int FreePort()

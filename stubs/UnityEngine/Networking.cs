@@ -57,7 +57,7 @@ namespace UnityEngine.Networking
         }
     }
 
-    public class UnityWebRequest
+    public class UnityWebRequest : IDisposable
     {
         static HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
         string url;
@@ -94,6 +94,11 @@ namespace UnityEngine.Networking
                 error = e.Message;
             }
             return new UnityWebRequestAsyncOperation();
+        }
+
+        public void Dispose()
+        {
+            content?.Dispose();
         }
 
         string Target()
