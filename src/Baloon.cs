@@ -25,7 +25,7 @@ public class Baloon : MonoBehaviour
             Destroy(d[0]);
             Destroy(d[1]);
             gameObject.GetComponent<BoxCollider2D>().enabled = false;
-            AS.GetComponent<AudioSource>().PlayOneShot(AS.GetComponent<AudioSource>().clip);
+            AS.PlayOneShot(AS.clip);
             GameManager.ISBallon_Floor = true;
         }
     }
