@@ -13,7 +13,6 @@ public class MenuManager : MonoBehaviour
     public GameObject SignUpPanel;
     public GameObject darkpanel;
     public RTLTextMeshPro Message;
-    int yu_check;
 
     public static int yu_AdBox_Count;
 
@@ -24,7 +23,6 @@ public class MenuManager : MonoBehaviour
 
     public GameObject Footer;
 
-    int Check;
     private void Awake()
     {
         StartCoroutine(GetUri());
@@ -33,8 +31,7 @@ public class MenuManager : MonoBehaviour
         if(PlayerPrefs.GetInt("c") != 1)
         {
             PlayerPrefs.DeleteAll();
-            Check = 1;
-            PlayerPrefs.SetInt("c",Check);
+            PlayerPrefs.SetInt("c", 1);
         }
        
         #endregion
@@ -125,8 +122,7 @@ public class MenuManager : MonoBehaviour
             if (uwr.downloadHandler.text == "yuyes")
             {
                 Message.text = "حساب کاربری شما با موفقیت ثبت شد";
-                yu_check = 1;
-                PlayerPrefs.SetInt("checklogin", yu_check);
+                PlayerPrefs.SetInt("checklogin", 1);
                 PlayerPrefs.SetString("name", input.text);
                 LevelLoader.Is_End = true;
                 StartCoroutine(waitForChangeScene());

@@ -9,8 +9,6 @@ public class SliderSetting : MonoBehaviour
     public Slider sliderSound;
     public RTLTextMeshPro Speed;
     public RTLTextMeshPro SpeedSound;
-    private int i;
-    private int j;
     
     void Awake()
     {
@@ -96,8 +94,7 @@ public class SliderSetting : MonoBehaviour
         }
         
         PlayerPrefs.SetFloat("speed", slider.value);
-        i = 1;
-        PlayerPrefs.SetInt("count", i);
+        PlayerPrefs.SetInt("count", 1);
     }
 
     public void CheckSound()
@@ -161,7 +158,6 @@ public class SliderSetting : MonoBehaviour
         }
         
         PlayerPrefs.SetFloat("speedsound", sliderSound.value);
-        j = 1;
-        PlayerPrefs.SetInt("countsound", j);
+        PlayerPrefs.SetInt("countsound", 1);
     }
 }
