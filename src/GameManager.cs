@@ -256,11 +256,11 @@ public class GameManager : MonoBehaviour
         SceneManager.LoadScene(NextScene);
     }
 
-    int i;
+    int Health_0_Count;
     IEnumerator Health_0()
     {
-        i += 1;
-        if (i == 1)
+        Health_0_Count += 1;
+        if (Health_0_Count == 1)
         {
             GameObject.Find("Music").GetComponent<AudioSource>().enabled = false;
             As.PlayOneShot(info.EndMenuSound);
@@ -319,7 +319,7 @@ public class GameManager : MonoBehaviour
         (TapsellPlusAdModel tapsellPlusAdModel) => // onRewarded
         {
             Debug.Log("onReward " + tapsellPlusAdModel.zoneId);
-            i = 0;
+            Health_0_Count = 0;
             info.Health += 1;
             MenuManager.yu_AdBox_Count = 1;
             PlayerPrefs.SetInt("ad", MenuManager.yu_AdBox_Count);
