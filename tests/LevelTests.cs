@@ -86,7 +86,7 @@ public class LevelTests
         var camera = Find("Main Camera").transform;
         Shoot(Bottle("Red"));
         Assert.NotEqual(0, camera.position.x);
-        Assert.Empty(Engine.Active().Where(g => g.name.StartsWith("Bottle_")));
+        Assert.DoesNotContain(Engine.Active(), g => g.name.StartsWith("Bottle_"));
         Assert.Equal("lamp broken", Find("Lamp").GetComponent<SpriteRenderer>().sprite.name);
         Assert.Equal(5, PlayerPrefs.GetInt("yu_score"));
     }
