@@ -54,11 +54,11 @@ public class RankManager : MonoBehaviour
 
     private void SplitData(string data)
     {
-        string[] MyData = data.Split(';');
-        for (int i = 0; i < 10 && i < MyData.Length; i++)
+        string[] Players = data.Split(';');
+        for (int i = 0; i < 10 && i < Players.Length; i++)
         {
-            string[] MyData2 = MyData[i].Split('#');
-            if (MyData2.Length < 2)
+            string[] Player = Players[i].Split('#');
+            if (Player.Length < 2)
             {
                 continue;
             }
@@ -66,26 +66,26 @@ public class RankManager : MonoBehaviour
             GameObject obj = Instantiate(Item, Content.transform.position, Quaternion.identity);
             obj.transform.SetParent(Content.transform, false);
 
-            if (MyData2[0] == PlayerPrefs.GetString("name"))
+            if (Player[0] == PlayerPrefs.GetString("name"))
             {
                 obj.transform.Find("Id").Find("m").gameObject.SetActive(true);
             }
 
             obj.transform.Find("Id").GetComponent<RTLTextMeshPro>().text = (i + 1).ToString();
-            obj.transform.Find("Name").GetComponent<Text>().text = MyData2[0];
-            obj.transform.Find("Score").GetComponent<RTLTextMeshPro>().text = MyData2[1];
+            obj.transform.Find("Name").GetComponent<Text>().text = Player[0];
+            obj.transform.Find("Score").GetComponent<RTLTextMeshPro>().text = Player[1];
         }
     }
 
     private void FindMyRank(string data)
     {
-        string[] MyData = data.Split(';');
+        string[] Players = data.Split(';');
 
-        for (int i = 0; i < MyData.Length; i++)
+        for (int i = 0; i < Players.Length; i++)
         {
-            string[] MyData2 = MyData[i].Split('#');
+            string[] Player = Players[i].Split('#');
 
-            if (MyData2[0] == PlayerPrefs.GetString("name"))
+            if (Player[0] == PlayerPrefs.GetString("name"))
             {
                 Rank_txt.text = (i + 1).ToString();
             }
