@@ -321,8 +321,7 @@ public class GameManager : MonoBehaviour
             Debug.Log("onReward " + tapsellPlusAdModel.zoneId);
             Health_0_Count = 0;
             info.Health += 1;
-            MenuManager.yu_AdBox_Count = 1;
-            PlayerPrefs.SetInt("ad", MenuManager.yu_AdBox_Count);
+            PlayerPrefs.SetInt("ad", 1);
             End_Menu.SetActive(false);
             GameObject.Find("Music").GetComponent<AudioSource>().enabled = true;
             PlayerController.Is_Hover = false;

@@ -14,9 +14,6 @@ public class MenuManager : MonoBehaviour
     public GameObject darkpanel;
     public RTLTextMeshPro Message;
 
-    public static int yu_AdBox_Count;
-
-
     public GameObject Item;
     public GameObject Content;
     bool Is_Null;
