@@ -5,37 +5,37 @@ public class MusicStopOrPlay : MonoBehaviour
 {
     public Image Img;
     public Sprite[] sprites;
-    private int i;
+    private int Sprite_Id;
     
     private void Start()
     {
         if (GameObject.Find("Music").GetComponent<AudioSource>().mute)
         {
             Img.sprite = sprites[1];
-            i = 1;
+            Sprite_Id = 1;
         }
         else
         {
             Img.sprite = sprites[0];
-            i = 0;
+            Sprite_Id = 0;
         }
     }
 
     public void Music_Btn()
     {
-        i++;
+        Sprite_Id++;
         
-        if (i == 1)
+        if (Sprite_Id == 1)
         {
             Img.sprite = sprites[1];
             GameObject.Find("Music").GetComponent<AudioSource>().mute = true;
         }
 
-        if (i == 2)
+        if (Sprite_Id == 2)
         {
             Img.sprite = sprites[0];
             GameObject.Find("Music").GetComponent<AudioSource>().mute = false;
-            i = 0;
+            Sprite_Id = 0;
         }
     }
 }
