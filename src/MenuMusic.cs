@@ -21,9 +21,7 @@ public class MenuMusic : MonoBehaviour
     {
         AS.volume = PlayerPrefs.GetFloat("speedsound");
 
-        Scene Scene = SceneManager.GetActiveScene();
-        string name = Scene.name;
-        switch (name)
+        switch (SceneManager.GetActiveScene().name)
         {
             case "Menu":
                 AS.enabled = true;

@@ -24,8 +24,7 @@ public class SoundController : MonoBehaviour
     {
         AS.volume = PlayerPrefs.GetFloat("speedsound");
         
-        Scene currentScene=SceneManager.GetActiveScene();
-        string sceneName=currentScene.name;
+        string sceneName = SceneManager.GetActiveScene().name;
         
         if (sceneName == "Menu")
         {
